@@ -22,8 +22,7 @@ public class BailOut : GameEvent {
 		try{
 		GlobalVars var = GlobalVars.createInstance ();
 		int numRetryTally = int.Parse(var.GetData("numRetry"));
-		// Strictly greater: with numRetry = 10 this only takes effect from the 11th retry.
-		if(numRetryTally > numRetry)// もし、指定回数以上なら
+		if(numRetryTally >= numRetry)// もし、指定回数以上なら
 		{
 			// ブチ抜きプレイ
 			SkillTriggerRadius sptr = GameObject.FindGameObjectWithTag("NPC").GetComponent<SkillTriggerRadius>();

@@ -10,7 +10,8 @@ public class CheckPointGA : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only objects that carry XMLControllerFunction are scored; other colliders pass through.
+	/// Only objects that carry XMLControllerFunction or ANNControllerFunction are scored; other
+	/// colliders pass through.
 	/// </summary>
 	void OnTriggerEnter(Collider obj){
 		XMLControllerFunction ctrl=obj.GetComponent<XMLControllerFunction>();
@@ -19,6 +20,12 @@ public class CheckPointGA : MonoBehaviour {
 			if(isGoal){
 				ctrl.setGoal(true);	
 			}
+		}
+		ANNControllerFunction ann=obj.GetComponent<ANNControllerFunction>();
+		if(ann!=null){
+			ann.Check(code,bonus);
+			if(isGoal)
+				ann.setGoal(true);
 		}
 	}
 }

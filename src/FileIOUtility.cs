@@ -4,9 +4,11 @@ using System.Text;
 
 
 public class FileIOUtility : MonoBehaviour {
-	
+
+	private const string ControlFileName = "controls.xml";//記録・学習結果のファイル名
+
 	public static string getSaveFilePath(){
-		return null;
+		return ControlFileName;
 	}
 	
 	// save text
@@ -21,7 +23,7 @@ public class FileIOUtility : MonoBehaviour {
 	}
 	
 	public static string getReadFilePath(){
-		return null;
+		return ControlFileName;
 	}
 	
 	//read text

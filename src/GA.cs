@@ -169,9 +169,8 @@ public class GA
 			sum-=(table[i]-min);
 			if(sum<=0)return i;
 		}
-		// This is reached only when the draw survives every subtraction, and the value it returns
-		// is one past the last valid index.
-		return table.Length;
+		// Reached only when rounding or an infinite sum outlasts every subtraction.
+		return table.Length-1;
 	}
 	private float getMin(float[] table){
 		float m=float.MaxValue;

@@ -79,7 +79,7 @@ public class GAXMLUpdater : GameEvent {
 
 			ga.setParent(ga.selection(offspring,numParent,0));
 		}
-		string output=string.Empty;
+		string output=CompileGene(ga.getParent()[0].getPosition());
 		FileIOUtility.saveText(FileIOUtility.getSaveFilePath(),output);
 		isComplete=true;
 		yield break;

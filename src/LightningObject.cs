@@ -12,6 +12,7 @@ public class LightningObject : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		SetUp();
 	}
 	
 	// Update is called once per frame

@@ -18,9 +18,8 @@ public class Particle
 			position[i]=0;
 			velocity[i]=0;
 		}
-		// bestFitness starts at 0, not MinValue, so a fitness that is always negative never
-		// replaces the default best position of zeros.
 		fitness=float.MinValue;
+		bestFitness=float.MinValue;
 	}
 	/// <summary>
 	/// The getters return copies, but the setters keep the array passed in, so callers must not
