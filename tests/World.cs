@@ -41,6 +41,34 @@ static class World {
 		return b;
 	}
 
+	/// <summary>A scene whose sequence of these events starts when it loads, as OnAwakeTrigger starts it.</summary>
+	public static GameEventSequence Play(Func<GameObject, GameEvent[]> events) {
+		GameEventSequence seq = null;
+		Load(() => {
+			Camera();
+			var g = new GameObject("events");
+			seq = g.AddComponent<GameEventSequence>();
+			seq.sequence = events(g);
+			g.AddComponent<OnAwakeTrigger>().sequence = seq;
+		});
+		return seq;
+	}
+
+	public static GameObject Camera() {
+		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioSource>();
+		return cam;
+	}
+
+	public static T Set<T>(this T evt, Action<T> set) {
+		set(evt);
+		return evt;
+	}
+
+	public static SetFlag Flag(this GameObject g, string name, string value) =>
+		g.AddComponent<SetFlag>().Set(f => { f.flag_name = name; f.flag_value = value; });
+
 	public static void Key(string axis, int frames = 1) {
 		Engine.Hold(axis, 1);
 		Engine.Run(frames);
