@@ -188,13 +188,10 @@ public class CarTests {
 				});
 			}
 		});
-		player.transform.position = Vector3.zero;
-		Engine.Run(1);
-		npc.transform.position = Vector3.zero;
-		npc.transform.position = new Vector3(0, 0, 10);
-		Engine.Run(1);
-		player.transform.position = new Vector3(0, 0, 10);
-		Engine.Run(1);
+		foreach (var (car, z) in new (Component, float)[] { (player, 0), (npc, 0), (npc, 10), (player, 10) }) {
+			car.transform.position = new Vector3(0, 0, z);
+			Engine.Run(1);
+		}
 		Assert.Equal("player", World.Flag("won0"));
 		Assert.Equal("npc", World.Flag("won10"));
 	}

@@ -84,9 +84,8 @@ public class EventTests {
 		Engine.Run(3);
 		Assert.NotNull(World.Drawn("abc"));
 		Assert.False(seq.getComplete());
-		var z = World.Drawn("Z").rect;
-		Engine.Click(z.x + 1, z.y + 1);
-		Engine.Run(2);
+		World.ClickOn("Z");
+		Engine.Run(1);
 		Assert.True(seq.getComplete());
 		Assert.Empty(Engine.Drawn);
 	}
@@ -114,9 +113,7 @@ public class EventTests {
 		Assert.True(seq.getComplete());
 		choice.Execute();
 		Engine.Run(1);
-		var a = World.Drawn("A").rect;
-		Engine.Click(a.x + 1, a.y + 1);
-		Engine.Run(1);
+		World.ClickOn("A");
 		Assert.Equal("A", World.Flag("picked"));
 	}
 
@@ -211,9 +208,7 @@ public class EventTests {
 		Assert.Null(World.Drawn("retry"));
 		over.Execute();
 		Engine.Run(1);
-		var retry = World.Drawn("retry").rect;
-		Engine.Click(retry.x + 1, retry.y + 1);
-		Engine.Run(1);
+		World.ClickOn("retry");
 		Assert.Equal("retry", World.Flag("over"));
 	}
 
@@ -229,9 +224,7 @@ public class EventTests {
 		});
 		Engine.Run(1);
 		Assert.Contains("sound theme volume 1.00", Engine.Report());
-		var quit = World.Drawn("Quit").rect;
-		Engine.Click(quit.x + 1, quit.y + 1);
-		Engine.Run(1);
+		World.ClickOn("Quit");
 		Assert.Equal("Quit", World.Flag("clicked"));
 	}
 

@@ -76,6 +76,13 @@ static class World {
 		Engine.Run(1);
 	}
 
+	/// <summary>Clicks what the last frame drew with this text, then runs the frame that takes the click.</summary>
+	public static void ClickOn(string text) {
+		var r = Drawn(text).rect;
+		Engine.Click(r.x + 1, r.y + 1);
+		Engine.Run(1);
+	}
+
 	public static string Flag(string name) => GlobalVars.createInstance().GetData(name);
 
 	public static Drawn Drawn(string text) => Engine.Drawn.Find(d => d.text == text);
