@@ -9,10 +9,11 @@ public class ANNController : CarController {
 
 	// Use this for initialization
 	void Start () {
-		// Built with 3 inputs and 4 outputs, unless setNeuralNet gave one. FixedUpdate reads outputs
-		// 0, 1 and 3 and feeds position x, position z and rotation.y as inputs.
+		// Built with 3 inputs and 4 outputs. FixedUpdate reads outputs 0, 1 and 3 and feeds
+		// position x, position z and rotation.y as inputs.
+		// A net given by setNeuralNet before Start is kept.
 		if(net == null)
-			net = new BackPropagation(3,3,4);
+		net = new BackPropagation(3,3,4);
 	}
 
 	public override void FixedUpdate () {

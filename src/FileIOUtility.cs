@@ -4,7 +4,7 @@ using System.Text;
 
 
 public class FileIOUtility : MonoBehaviour {
-
+	
 	private const string ControlFileName = "controls.xml";//記録・学習結果のファイル名
 
 	public static string getSaveFilePath(){

@@ -33,7 +33,7 @@ namespace UnityEngine {
 
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
-		public string tag { get => go.tag; set => go.tag = value; }
+		public string tag => go.tag;
 		public override string name { get => go.name; set => go.name = value; }
 		public Renderer renderer => go.renderer;
 		public Light light => go.GetComponent<Light>();
@@ -76,8 +76,6 @@ namespace UnityEngine {
 		}
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
-		public bool CompareTag(string t) => tag == t;
-		public void SendMessage(string methodName, object value) => Engine.sendMessage(this, methodName, value);
 
 		public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);

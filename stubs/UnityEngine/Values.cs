@@ -86,7 +86,7 @@ namespace UnityEngine {
 		public static Color white => new Color(1, 1, 1);
 	}
 
-	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 	public enum TextAnchor { UpperLeft }
 	public enum TextureFormat { RGB24 }
 	public enum ParticleSystemSimulationSpace { Local, World }
