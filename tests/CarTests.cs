@@ -41,6 +41,9 @@ public class CarTests {
 		World.Key("z", 30);
 		Assert.True(player.transform.position.z > 0);
 		Assert.Equal(0, player.transform.position.y);
+		float speed = player.getVelocity().z;
+		World.Key("x", 10);
+		Assert.True(player.getVelocity().z < 0.7f * speed);
 		World.Key("Horizontal", 10);
 		Assert.True(player.transform.forward.x > 0.1f);
 		player.transform.rotation = Quaternion.identity;

@@ -219,11 +219,13 @@ public class EventTests {
 			var g = new GameObject("menu");
 			g.AddComponent<GameOverMenu>().Set(m => {
 				m.backGroundMusic = new AudioClip { name = "theme" };
+				m.backGroundImage = new Texture2D(800, 600) { name = "background" };
 				m.items = new[] { "Continue", "Quit" }.Select(n => new MainMenuItem { name = n, onClick = World.Sequence(g.Flag("clicked", n)) }).ToArray();
 			});
 		});
 		Engine.Run(1);
 		Assert.Contains("sound theme volume 1.00", Engine.Report());
+		Assert.NotNull(World.Drawn("background"));
 		World.ClickOn("Quit");
 		Assert.Equal("Quit", World.Flag("clicked"));
 	}
