@@ -38,7 +38,6 @@ namespace UnityEngine {
 		public Renderer renderer => go.renderer;
 		public Light light => go.GetComponent<Light>();
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-		public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
 		public bool CompareTag(string t) => go.tag == t;
 		public void SendMessage(string methodName, object value) => Engine.sendMessage(go, methodName, value);
 	}
