@@ -95,6 +95,9 @@ public class GA
 	public Particle[] selection(Particle[] offspring,int numParent,int _numElete=0){
 		Particle[] nextparents=new  Particle[numParent];
 		float[] fit=getFitnessArray(offspring);
+		// The elite slots hold the best offspring as they are; the rest are drawn by roulette.
+		Particle[] best=SortByFitness((Particle[])offspring.Clone());
+		for(int i=0;i<_numElete;i++)nextparents[i]=best[i];
 		for(int i=_numElete;i<nextparents.Length;i++){
 			nextparents[i]=offspring[roulette(fit)];
 		}

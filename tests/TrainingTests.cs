@@ -102,6 +102,17 @@ public class TrainingTests {
 	}
 
 	[Fact]
+	public void SelectionCarriesTheEliteOverAtTheFront() {
+		Utility.setRandomSeed(5);
+		var ga = new GA(50, 5, 1, 1, -1);
+		var offspring = Enumerable.Range(0, 50).Select(i => new Particle(1)).ToArray();
+		for (int i = 0; i < 50; i++) offspring[i].setFitness(i == 0 ? 0 : i == 49 ? 1.001f : 1);
+		var next = ga.selection(offspring, 5, 1);
+		Assert.Same(offspring[49], next[0]);
+		Assert.DoesNotContain(null, next);
+	}
+
+	[Fact]
 	public void PsoFindsTheOptimumOfANegativeFitness() {
 		Utility.setRandomSeed(4);
 		var pso = new PSO();
