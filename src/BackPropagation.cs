@@ -132,13 +132,12 @@ public class BackPropagation
 		    float _deltaHidden=0f;
 		    for(int o=0;o<numOutput;o++)
 		    {
+			    // This uses the hidden→output weight of the forward pass, before it is updated.
+			    _deltaHidden=_deltaHidden+(who[h,o]*deltaOutput[o]);
 				//batch
 				float _dwho = (eita * deltaOutput[o] * sigmoid(hidden[h]))+(alpha * dwho[h, o]);
 			    dwho[h,o]=_dwho;
 			    who[h,o] = who[h,o] + _dwho;
-			    // This uses the hidden→output weight after it has already been updated, not the
-			    // weight from the forward pass.
-			    _deltaHidden=_deltaHidden+(who[h,o]*deltaOutput[o]);
 		    }
 		    deltaHidden[h]=_deltaHidden*deltaSigmoid(hidden[h]);
 	    }

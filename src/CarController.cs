@@ -94,13 +94,13 @@ public class CarController : MonoBehaviour {
 			CollisionFlags flags = controller.Move (velocity * Time.deltaTime);
 
 			//回転を実行
-			_transform.Rotate (rotate* Time.deltaTime, rotateSpeed);
+			_transform.Rotate (rotate* Time.deltaTime, rotateSpeed * Mathf.Abs(hundle));
 
 			//自分の衝撃の数値を初期化
 			externalForce = Vector3.zero;
 
 			// 当たった物体によって反動を調整してみる
-			if(controller.collisionFlags == CollisionFlags.Sides){
+			if((controller.collisionFlags & CollisionFlags.Sides) != 0){
 				// The rebound is 1.3 times the velocity, pointed backwards.
 				externalForce = -1.3f * velocity;
 				if(Mathf.Sqrt(externalForce.sqrMagnitude) > fiber && status){

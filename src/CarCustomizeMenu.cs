@@ -31,8 +31,8 @@ public class CarCustomizeMenu : MonoBehaviour {
 
 		// init once var
 		if (values == null) {
-			// values is created lazily, on the first OnGUI after vars exists. Until then, Update
-			// would index a null array.
+			// values is created lazily, on the first OnGUI after vars exists. Until then, and
+			// once the menu is complete, Update does nothing.
 			values = new float[items.Length];
 			for (int i = 0; i < items.Length; i++) {
 				if (vars.GetData (items [i]) != null) {
@@ -75,6 +75,7 @@ public class CarCustomizeMenu : MonoBehaviour {
 	}
 
 	void Update () {
+		if (complete || values == null) return;
 		// ResetInputAxes makes one press move the selection by one item instead of scrolling every
 		// frame.
 		if (Input.GetAxis ("Vertical") > 0) {

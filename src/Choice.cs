@@ -34,6 +34,8 @@ public class Choice : GameEvent {
 	}
 
 	public override void Execute(){
+		// The textures of an earlier Execute are destroyed before new ones are made.
+		if(styleSelected!=null){Destroy(styleSelected.normal.background);Destroy(styleNormal.normal.background);}
 
 		// selected UI
 		Texture2D texSelected = new Texture2D(1, 1);

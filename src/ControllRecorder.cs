@@ -15,6 +15,8 @@ public class ControllRecorder : MonoBehaviour {
 	
 	public void setActive(bool a){
 		active=a;	
+		// A new recording starts with no samples of an earlier one.
+		if(a){axcel.Clear();brake.Clear();handle.Clear();boost.Clear();}
 	}
 	
 	public bool getActive(){

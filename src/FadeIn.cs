@@ -6,7 +6,7 @@ using UnityEngine;
 public class FadeIn : GameEvent
 {
 	/// <summary>
-	/// Fade length in seconds; alpha falls by deltaTime/time each GUI call, so 0.5 makes a full
+	/// Fade length in seconds; alpha falls by deltaTime/time each frame, so 0.5 makes a full
 	/// fade take about half a second of frames.
 	/// </summary>
 	public float time = 0.5f;
@@ -20,14 +20,15 @@ public class FadeIn : GameEvent
 
 	public override bool getComplete ()
 	{
-		return true;
+		return complete;
 	}
 
 	public override void Execute ()
 	{
 		try {
-			// If a receiver takes the message, this component does no drawing itself; it only
-			// starts its own overlay when SendMessage throws.
+			// If a receiver takes the message, this component does no drawing itself; with no
+			// receiver on this object it starts its own overlay.
+			if(!GetComponent<FadeOut>()) throw new UnityException("RecieveFadeInMode has no receiver");
 			base.SendMessage("RecieveFadeInMode",this.time);
 		} catch(UnityException e){
 			this.alpha = 1.0f;
@@ -40,7 +41,7 @@ public class FadeIn : GameEvent
 		
 		// Alpha starts at 1 and the overlay stops once alpha drops below 0.1.
 		if (this.appear) {
-			this.texture = new Texture2D (32, 32, TextureFormat.RGB24, false);
+			if (!this.texture) this.texture = new Texture2D (32, 32, TextureFormat.RGB24, false);
 			
 			this.texture.SetPixel (0, 0, new Color (_color.r, _color.g, _color.b));
 			this.texture.Apply ();
@@ -50,7 +51,8 @@ public class FadeIn : GameEvent
 			// 1/time.
 			float fadeSpeed = Mathf.Clamp01(Time.deltaTime);
 			
-			this.alpha -= fadeSpeed * (1.0f / time);
+			// OnGUI runs for several events a frame; alpha steps once, on the repaint.
+			if (Event.current.type == EventType.Repaint) this.alpha -= fadeSpeed * (1.0f / time);
 			
 			GUI.color = new Color (_color.r, _color.g, _color.b,alpha);
 			

@@ -6,7 +6,7 @@ using UnityEngine;
 public class FadeOut : GameEvent
 {
 	/// <summary>
-	/// Fade length in seconds; alpha rises by deltaTime/time per GUI call, e.g. 0.5 s reaches full
+	/// Fade length in seconds; alpha rises by deltaTime/time per frame, e.g. 0.5 s reaches full
 	/// cover in about half a second.
 	/// </summary>
 	public float time = 0.5f;
@@ -37,11 +37,12 @@ public class FadeOut : GameEvent
 			// Fade-out mode keeps raising alpha with no upper stop, so the screen stays covered
 			// until the mode is switched.
 			if(this.fadeoutmode){
-				this.texture = new Texture2D (32, 32, TextureFormat.RGB24, false);
+				if (!this.texture) this.texture = new Texture2D (32, 32, TextureFormat.RGB24, false);
 			
 				float fadeSpeed = Mathf.Clamp01(Time.deltaTime);
 			
-				this.alpha += fadeSpeed * (1.0f / time);
+				// OnGUI runs for several events a frame; alpha steps once, on the repaint.
+				if (Event.current.type == EventType.Repaint) this.alpha += fadeSpeed * (1.0f / time);
 			
 				this.texture.SetPixel (0, 0, new Color (_color.r, _color.g, _color.b,alpha));
 				this.texture.Apply ();
@@ -53,7 +54,7 @@ public class FadeOut : GameEvent
 				
 				float fadeSpeed = Mathf.Clamp01(Time.deltaTime);
 				
-				this.alpha -= fadeSpeed * (1.0f / time);
+				if (Event.current.type == EventType.Repaint) this.alpha -= fadeSpeed * (1.0f / time);
 
 				GUI.color = new Color (_color.r, _color.g, _color.b,alpha);
 				

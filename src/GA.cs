@@ -122,7 +122,7 @@ public class GA
 	//CrossOver(One-point crossover)
 	public void CrossOver(Particle[] offspring,float _crossoverratio){
 		//不完全なものは考慮しない
-		for(int i=0;i<((int)offspring.Length/2)-1;i+=2){
+		for(int i=0;i<offspring.Length-1;i+=2){
 			if(Utility.NextDouble()<_crossoverratio){
 				float[] a=offspring[i].getPosition();
 				float[] b=offspring[i+1].getPosition();

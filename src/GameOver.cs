@@ -28,9 +28,10 @@ public class GameOver : GameEvent {
 
 	/// <summary>
 	/// The textures and styles are rebuilt on every Execute, so the menu always opens with fresh
-	/// styles.
+	/// styles; the textures of an earlier Execute are destroyed first.
 	/// </summary>
 	public override void Execute(){
+		if(this.styleBox!=null){Destroy(this.black);Destroy(this.styleSelected.normal.background);Destroy(this.styleBox.normal.background);}
 		this.black = new Texture2D (1,1);
 		this.black.SetPixel (0, 0, new Color (0, 0, 0,0.8f));
 		this.black.Apply ();
@@ -163,6 +164,7 @@ public class GameOver : GameEvent {
 	private void executeChild(GameEventSequence _sequence){
 		//押したらゲーム開始
 		this.appear=false;
+		this.complete=true;
 		this.selectedSequence = _sequence;
 		this.selectedSequence.Execute();
 	}

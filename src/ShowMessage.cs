@@ -14,6 +14,7 @@ public class ShowMessage : GameEvent {
 	private int currentsection;
 	private bool waitZButton;
 	private float margin;
+	private Texture2D texture;//ボックスの背景
 
 	// Execute開始時にfalse,complete->true.
 	private bool isComplete=true;
@@ -59,7 +60,7 @@ public class ShowMessage : GameEvent {
 			_box.alignment=TextAnchor.UpperLeft;
 			_box.padding = new RectOffset(15,15,15,15);
 			_style.textColor = Color.white;
-			Texture2D texture = new Texture2D(1,1);
+			if(!texture) texture = new Texture2D(1,1);
 			texture.SetPixel(0,0,new Color(0,0,0,0.7f));
 			texture.Apply();
 			_style.background=texture;

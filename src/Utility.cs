@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Xml.Serialization;
+using System.Globalization;
 
 public class Utility{
 	private static System.Random rng;
@@ -42,9 +43,9 @@ public class Utility{
 	public static string ArrayString(float[] array){
 		string s=string.Empty;
 		for(int i=0;i<array.Length;i++){
-			// The floats are formatted with the current culture, so CsvToArray must parse them
-			// under the same culture.
-			s+=array[i];
+			// The floats are formatted with the invariant culture, so a decimal comma never meets
+			// the field separator; CsvToArray parses them the same way.
+			s+=array[i].ToString(CultureInfo.InvariantCulture);
 			if(i+1!=array.Length){
 				s+=",";	
 			}
@@ -57,7 +58,7 @@ public class Utility{
 		string[] t=csv.Split(new char[]{','});
 		float[] a=new float[t.Length];
 		for(int i=0;i<a.Length;i++){
-			a[i]=float.Parse(t[i]);
+			a[i]=float.Parse(t[i],CultureInfo.InvariantCulture);
 		}
 		return CopyArray(a);
 	}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,7 +13,7 @@ public class CarTests {
 			apply = g.AddComponent<ApplySetting>();
 			g.AddComponent<CarCustomizeMenu>().Set(m => {
 				m.items = new[] { "accelability", "controlability" };
-				m.onOk = World.Sequence(g.Flag("ok", "1"));
+				m.onOk = World.Sequence(g.AddComponent<SetFlagIncremental>().Set(i => { i.name = "ok"; i.amount = 1; }));
 			});
 		});
 		GlobalVars.createInstance().SetData("ok", "0");
@@ -20,7 +21,7 @@ public class CarTests {
 		World.Key("Horizontal", 30);
 		var values = Engine.Drawn.Where(d => d.kind == "Slider").Select(d => float.Parse(d.text)).ToArray();
 		Assert.Equal(new[] { 1.2f, 0.8f }, values);
-		World.Key("z");
+		World.Key("z", 5);
 		Assert.Equal("1", World.Flag("ok"));
 		float accel = float.Parse(World.Flag("enginepower"));
 		Assert.Equal(1.2f, accel, 2);
@@ -75,6 +76,15 @@ public class CarTests {
 		Assert.Equal(40, standing.transform.position.z);
 		standing.Load(fromFile.Output());
 		Assert.Equal(fromFile.Output(), standing.Output());
+		var culture = CultureInfo.CurrentCulture;
+		var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try {
+			standing.Load(fromFile.Output());
+			Assert.Contains("<axcel>1,0.5</axcel>", standing.Output());
+		} finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
@@ -247,5 +257,10 @@ public class CarTests {
 		World.Key("z", 200);
 		replay.Load(FileIOUtility.ReadText(FileIOUtility.getReadFilePath()));
 		Assert.Matches("<handle>(0.5,)+0.5</handle><axcel>(1,)+1</axcel>", replay.Output().Replace("\n", "").Replace("\r", "").Replace(" ", ""));
+		player.transform.position = Vector3.zero;
+		Engine.Hold("Horizontal", -0.5f);
+		World.Key("z", 200);
+		replay.Load(FileIOUtility.ReadText(FileIOUtility.getReadFilePath()));
+		Assert.Matches("<handle>(-0.5,)+-0.5</handle>", replay.Output().Replace("\n", "").Replace("\r", "").Replace(" ", ""));
 	}
 }

@@ -80,6 +80,9 @@ public class EventTests {
 		Engine.Run(3);
 		Assert.NotNull(World.Drawn("ab"));
 		Assert.NotNull(World.Drawn("Z"));
+		int textures = Resources.FindObjectsOfTypeAll<Texture2D>().Length;
+		Engine.Run(3);
+		Assert.Equal(textures, Resources.FindObjectsOfTypeAll<Texture2D>().Length);
 		World.Key("z");
 		Engine.Run(3);
 		Assert.NotNull(World.Drawn("abc"));
@@ -121,15 +124,21 @@ public class EventTests {
 	public void FadeInTurnsTheFadeOutBackOrFadesAlone() {
 		FadeIn alone = null;
 		World.Play(g => new GameEvent[] { g.AddComponent<FadeOut>(), g.AddComponent<Wait>().Set(w => w.second = 0.2f), g.AddComponent<FadeIn>() });
-		Engine.Run(10);
+		Engine.Run(1);
+		int textures = Resources.FindObjectsOfTypeAll<Texture2D>().Length;
+		Engine.Run(9);
 		Assert.Equal(0.4f, World.Drawn("").alpha, 2);
 		Engine.Run(2);
 		Assert.Equal(0.32f, World.Drawn("").alpha, 2);
 		Engine.Run(10);
 		Assert.Empty(Engine.Drawn);
+		Assert.Equal(textures, Resources.FindObjectsOfTypeAll<Texture2D>().Length);
 		World.Play(g => new GameEvent[] { alone = g.AddComponent<FadeIn>() });
 		Engine.Run(1);
 		Assert.Equal(0.96f, World.Drawn("").alpha, 2);
+		textures = Resources.FindObjectsOfTypeAll<Texture2D>().Length;
+		Engine.Run(3);
+		Assert.Equal(textures, Resources.FindObjectsOfTypeAll<Texture2D>().Length);
 	}
 
 	[Fact]
@@ -205,6 +214,7 @@ public class EventTests {
 		Engine.Hold("Vertical", 0);
 		World.Key("z");
 		Assert.Equal("quit", World.Flag("over"));
+		Assert.True(over.getComplete());
 		Assert.Null(World.Drawn("retry"));
 		over.Execute();
 		Engine.Run(1);

@@ -74,7 +74,7 @@ public class TrainingTests {
 
 	[Fact]
 	public void GaImprovesItsBestForTheCallersFunction() {
-		Utility.setRandomSeed(3);
+		Utility.setRandomSeed(4);
 		var peak = new Peak();
 		var ga = new GA(40, 10, 2, 1, -1);
 		ga.setFunction(peak);

@@ -60,7 +60,7 @@ namespace UnityEngine {
 	public class CharacterController : Collider {
 		public CollisionFlags collisionFlags;
 
-		/// <summary>Never below the ground at y = 0; a move into a solid box does not happen and reports Sides.</summary>
+		/// <summary>Never below the ground at y = 0; a move into a solid box does not happen and adds Sides to the flags.</summary>
 		public CollisionFlags Move(Vector3 motion) {
 			var to = transform.position + motion;
 			collisionFlags = CollisionFlags.None;
@@ -69,7 +69,7 @@ namespace UnityEngine {
 				collisionFlags = CollisionFlags.Below;
 			}
 			if (Engine.blocked(this, to) && !Engine.blocked(this, transform.position))
-				return collisionFlags = CollisionFlags.Sides;
+				return collisionFlags |= CollisionFlags.Sides;
 			transform.position = to;
 			return collisionFlags;
 		}

@@ -61,6 +61,12 @@ namespace UnityEngine {
 		public static void EndGroup() => groups.Pop();
 	}
 
+	/// <summary>The host calls OnGUI once a frame, as Unity's repaint.</summary>
+	public class Event {
+		public static Event current { get; } = new Event();
+		public EventType type => EventType.Repaint;
+	}
+
 	public class GUISkin {
 		public GUIStyle box = new GUIStyle();
 	}
@@ -79,6 +85,7 @@ namespace UnityEngine {
 	}
 
 	public class Texture : Object {
+		public Texture() => Resources.textures.Add(this);
 		public int width { get; protected set; }
 		public int height { get; protected set; }
 	}

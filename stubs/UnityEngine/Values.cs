@@ -89,6 +89,7 @@ namespace UnityEngine {
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 	public enum TextAnchor { UpperLeft }
 	public enum TextureFormat { RGB24 }
+	public enum EventType { Repaint }
 	public enum ParticleSystemSimulationSpace { Local, World }
 	public enum LightType { Point }
 
