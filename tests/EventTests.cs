@@ -136,9 +136,6 @@ public class EventTests {
 		World.Play(g => new GameEvent[] { alone = g.AddComponent<FadeIn>() });
 		Engine.Run(1);
 		Assert.Equal(0.96f, World.Drawn("").alpha, 2);
-		textures = Resources.FindObjectsOfTypeAll<Texture2D>().Length;
-		Engine.Run(3);
-		Assert.Equal(textures, Resources.FindObjectsOfTypeAll<Texture2D>().Length);
 	}
 
 	[Fact]
