@@ -28,7 +28,7 @@ public class FadeIn : GameEvent
 		try {
 			// If a receiver takes the message, this component does no drawing itself; with no
 			// receiver on this object it starts its own overlay.
-			if(!GetComponent<FadeOut>()) throw new UnityException("RecieveFadeInMode has no receiver");
+			if (!GetComponent<FadeOut>()) throw new UnityException("RecieveFadeInMode has no receiver");
 			base.SendMessage("RecieveFadeInMode",this.time);
 		} catch(UnityException e){
 			this.alpha = 1.0f;
