@@ -38,23 +38,21 @@ public class Choice : GameEvent {
 		if(styleSelected!=null){Destroy(styleSelected.normal.background);Destroy(styleNormal.normal.background);}
 
 		// selected UI
-		Texture2D texSelected = new Texture2D(1, 1);
-		texSelected.SetPixel(0,0,new Color(0.0f, 0.0f, 0.0f, 0.7f));
-		texSelected.Apply();
-		
 		Texture2D texDefault = new Texture2D(1, 1);
-		texDefault.SetPixel(0,0,new Color(1.0f, 1.0f, 1.0f, 0.7f));
+		texDefault.SetPixel(0,0,new Color(0.0f, 0.0f, 0.0f, 0.7f));
 		texDefault.Apply();
 		
+		Texture2D texSelected = new Texture2D(1, 1);
+		texSelected.SetPixel(0,0,new Color(1.0f, 1.0f, 1.0f, 0.7f));
+		texSelected.Apply();
+		
 		styleSelected = new GUIStyle();
-		// The names are crossed: the selected item uses the light texture and the others the dark
-		// one.
-		styleSelected.normal.background = texDefault;
+		styleSelected.normal.background = texSelected;
 		styleSelected.normal.textColor = Color.black;
 		styleSelected.fontSize = 20;
 
 		styleNormal = new GUIStyle();
-		styleNormal.normal.background = texSelected;
+		styleNormal.normal.background = texDefault;
 		styleNormal.normal.textColor = Color.white;
 		styleNormal.fontSize = 20;
 
@@ -67,7 +65,7 @@ public class Choice : GameEvent {
 
 		//テクスチャを設定
 		box.textColor = Color.white;
-		box.background = texSelected;
+		box.background = texDefault;
 		styleBox.normal = box;
 
 		StartCoroutine (MainLoop());

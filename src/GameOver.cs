@@ -36,16 +36,16 @@ public class GameOver : GameEvent {
 		this.black.SetPixel (0, 0, new Color (0, 0, 0,0.8f));
 		this.black.Apply ();
 
-		Texture2D _back_ = new Texture2D (1,1);
-		_back_.SetPixel (0, 0, new Color (0, 0, 0,0.7f));
-		_back_.Apply ();
-		Texture2D _back = new Texture2D (1,1);
-		_back.SetPixel (0, 0, new Color (1, 1, 1,0.7f));
-		_back.Apply ();
+		Texture2D texBox = new Texture2D (1,1);
+		texBox.SetPixel (0, 0, new Color (0, 0, 0,0.7f));
+		texBox.Apply ();
+		Texture2D texSelected = new Texture2D (1,1);
+		texSelected.SetPixel (0, 0, new Color (1, 1, 1,0.7f));
+		texSelected.Apply ();
 
 
 		this.styleSelected = new GUIStyle ();
-		this.styleSelected.normal.background = _back;
+		this.styleSelected.normal.background = texSelected;
 		this.styleSelected.normal.textColor = Color.black;
 		this.styleSelected.fontSize = 20;
 		
@@ -60,7 +60,7 @@ public class GameOver : GameEvent {
 		this.styleBox.alignment = TextAnchor.UpperLeft;
 		this.styleBox.padding = new RectOffset (15, 15, 15, 15);
 		_state.textColor = Color.white;
-		_state.background = _back_;
+		_state.background = texBox;
 		
 		this.styleBox.normal = _state;
 

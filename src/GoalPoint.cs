@@ -13,11 +13,11 @@ public class GoalPoint : MonoBehaviour {
 	/// Only the first collider to enter fires a sequence; a Player tag runs playerGoal and any
 	/// other tag runs npcGoal.
 	/// </summary>
-	void OnTriggerEnter (Collider collier) {
+	void OnTriggerEnter (Collider collider) {
 		if(!done){
 		done =true;
 			GameEventSequence seq;
-			if(collier.tag=="Player"){
+			if(collider.tag=="Player"){
 				seq = playerGoal;
 			}else{
 				seq = npcGoal;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 public class LightningObject : MonoBehaviour {
-	bool lighiting=false;
+	bool lighting=false;
 
 	public float distance = 500.0f;
 	public float height=88;
@@ -17,7 +17,7 @@ public class LightningObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(lighiting){
+		if(lighting){
 			// life counts down one per frame once set up, so the object is destroyed after about
 			// life+1 frames.
 			life--;
@@ -34,6 +34,6 @@ public class LightningObject : MonoBehaviour {
 		// The distance becomes 0.1 to 1.1 times the set value, e.g. 500 gives 50 to 550.
 		this.distance = (float)(this.distance * Utility.NextDouble() + (this.distance*0.1f));
 		this.transform.position=new Vector3(target.position.x+this.distance*Mathf.Cos(direction),this.height,target.position.z+this.distance*Mathf.Sin(direction));
-		lighiting=true;
+		lighting=true;
 	}
 }
