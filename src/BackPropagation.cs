@@ -172,8 +172,7 @@ public class BackPropagation
 	//sigmoid function
 	float sigmoid(float x)
 	{
-		float temp = 1+((float)System.Math.Exp((double)-1*x));
-		return 1/(temp);
+		return 1/(1+(float)System.Math.Exp(-x));
 	}
 	//▽sigmoid function
 	float deltaSigmoid(float x)
@@ -206,12 +205,10 @@ public class BackPropagation
 		return e;
 	}
 	public float getWih(int _i,int _h){
-		float e=wih[_i,_h];
-		return e;	
+		return wih[_i,_h];
 	}
 	public float getWho(int _h, int _o){
-		float e=who[_h,_o];
-		return e;	
+		return who[_h,_o];
 	}
 	
 	public int getNumInput(){
